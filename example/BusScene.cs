@@ -96,7 +96,7 @@ public class BusScene
 
     static WheelCollider wheel(string name, float x, float z)
     {
-        WheelCollider wheel = placed(name, x, z).AddComponent<WheelCollider>();
+        WheelCollider wheel = new GameObject(name).AddComponent<WheelCollider>();
         wheel.transform.position = new Vector3(x, 0.5f, z);
         wheel.radius = 0.5f;
         wheel.suspensionDistance = 0.3f;
