@@ -383,6 +383,11 @@ namespace UnityEngine
             return System.Math.Abs(f);
         }
 
+        public static int Max(int a, int b)
+        {
+            return System.Math.Max(a, b);
+        }
+
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * System.Math.Min(System.Math.Max(t, 0), 1);

@@ -214,14 +214,23 @@ public class JobTests
         Assert.Equal("Level Compelete", text(bus.gameOverText));
         Assert.Equal(1, PlayerPrefs.GetInt("levelsCompleted", 0));
         Assert.Equal(2, ads());
+        BusScene.wait(200);
+        Assert.Equal("Level Compelete", text(bus.gameOverText));
+        bus.restartWithLevel();
+        Assert.Equal(1, bus.stageNumber);
+        BusScene.wait(8.1f);
+        PlayerPrefs.SetInt("levelsCompleted", 3);
+        bus.totalPassengersPicked = bus.totalPassengersDropped = 2;
+        bus.runTime();
+        Assert.Equal(3, PlayerPrefs.GetInt("levelsCompleted", 0));
         bus.restartWithLevel();
         BusScene.wait(8.1f);
         bus.timeCount = 0.01f;
-        MonoBehaviour.runFrame();
+        BusScene.wait(1);
         Assert.True(bus.gameoverPanel.active);
         Assert.False(bus.nextLevelButton.active);
         Assert.Equal("Level Failed", text(bus.gameOverText));
-        Assert.True(ads() > 2);
+        Assert.Equal(4, ads());
     }
 
     [Fact]

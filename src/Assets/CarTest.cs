@@ -325,7 +325,7 @@ public virtual void Update()
         int seconds = (int) (timeCount - (minutes * 60));
         Text timerText_ = timerText.GetComponent<Text>();
         timerText_.text = "Time "+ minutes + ":" + seconds;
-        if(timeCount <= 0)
+        if(isTimerRunning == true && timeCount <= 0)
         {
             Free();
             gameOver(false);
@@ -579,12 +579,13 @@ public virtual void openCloseDoors()
     public virtual void gameOver(bool win)
     {
         Free();
+        pauseTime();
         adsManager.SendMessage("showAd");
         Text gameMessage_ = gameOverText.GetComponent<Text>();
         if(win)
         {
             // shared preference save
-            PlayerPrefs.SetInt("levelsCompleted",stageNumber++);// save the shared prefrences
+            PlayerPrefs.SetInt("levelsCompleted",Mathf.Max(stageNumber, PlayerPrefs.GetInt("levelsCompleted",0)));// save the shared prefrences
             gameMessage_.text = "Level Compelete";
             nextLevelButton.SetActive(true);
         }
@@ -945,7 +946,7 @@ public virtual void openCloseDoors()
         Text droppedText_ = droppedText.GetComponent<Text>();
         pickedText_.text = "Passengers Picked : "+(totalPassengersPicked).ToString() +"/"+(stageNumber*2);
         droppedText_.text = "Passengers Dropped: "+(totalPassengersDropped).ToString() +"/"+(stageNumber*2);
-        selectTrackWithNameString(stageNumber.ToString());
+        selectTrackWithNameString((stageNumber + 1).ToString());
 
     }
 public virtual void showLoadingPanel()
