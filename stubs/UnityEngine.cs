@@ -373,11 +373,6 @@ namespace UnityEngine
             return (float)System.Math.Round(f);
         }
 
-        public static int RoundToInt(float f)
-        {
-            return (int)System.Math.Round(f);
-        }
-
         public static float Abs(float f)
         {
             return System.Math.Abs(f);

@@ -849,10 +849,10 @@ public virtual void openCloseDoors()
         if ((!isPick && totalPassengersDropped <= (stageNumber * 2))  || (totalPassengersPicked >= (stageNumber * 2))) 
         {
         isPick = true;
-            i = Mathf.RoundToInt(Random.Range(2, 5));
+            i = Random.Range(2, 5);
             totalPassengersDropped += i;
             for (c = 0; c < i; c += 1) {
-            passengerType = Mathf.RoundToInt(Random.Range(1, 4));
+            passengerType = Random.Range(1, 4);
             if (passengerType == 1) passenger = Instantiate(boy, new Vector3(transform.position.x + 0.5f, transform.position.y, transform.position.z + 0.5f), Quaternion.identity);
             else {
                 if (passengerType == 2) passenger = Instantiate(girl, new Vector3(transform.position.x + 0.5f, transform.position.y, transform.position.z + 0.5f), Quaternion.identity);
@@ -869,11 +869,11 @@ public virtual void openCloseDoors()
         }
         else {
         isPick = false;
-            c = Mathf.RoundToInt(Random.Range(2, 5));
+            c = Random.Range(2, 5);
             totalPassengersPicked += c;
             for (i = 0; i < c; i += 1) {
                 if (stand == busStand1) {
-                    passengerType1 = Mathf.RoundToInt(Random.Range(1, 4));
+                    passengerType1 = Random.Range(1, 4);
                     if (passengerType1 == 1) passenger = Instantiate(boy, new Vector3(busStandPlatform1.transform.position.x + Random.Range(0f,2f), busStandPlatform1.transform.position.y, busStandPlatform1.transform.position.z + Random.Range(0f,2f)), Quaternion.identity);
                     else {
                         if (passengerType1 == 2) passenger = Instantiate(girl, new Vector3(busStandPlatform1.transform.position.x + Random.Range(0f,2f), busStandPlatform1.transform.position.y, busStandPlatform1.transform.position.z + Random.Range(0f,2f)), Quaternion.identity);
@@ -882,7 +882,7 @@ public virtual void openCloseDoors()
                 }
                 else {
                     if (stand == busStand2) {
-                        passengerType2 = Mathf.RoundToInt(Random.Range(1, 4));
+                        passengerType2 = Random.Range(1, 4);
                         if (passengerType2 == 1) passenger = Instantiate(boy, new Vector3(busStandPlatform2.transform.position.x + Random.Range(0f,2f), busStandPlatform2.transform.position.y, busStandPlatform2.transform.position.z + Random.Range(0f,2f)), Quaternion.identity);
                         else {
                             if (passengerType2 == 2) passenger = Instantiate(girl, new Vector3(busStandPlatform2.transform.position.x + Random.Range(0f,2f), busStandPlatform2.transform.position.y, busStandPlatform2.transform.position.z + Random.Range(0f,2f)), Quaternion.identity);
@@ -891,7 +891,7 @@ public virtual void openCloseDoors()
                     }
                     else {
                         if (stand == busStand3) {
-                            passengerType3 = Mathf.RoundToInt(Random.Range(1, 4));
+                            passengerType3 = Random.Range(1, 4);
                             if (passengerType3 == 1) passenger = Instantiate(boy, new Vector3(busStandPlatform3.transform.position.x + Random.Range(0f,2f), busStandPlatform3.transform.position.y, busStandPlatform3.transform.position.z + Random.Range(0f,2f)), Quaternion.identity);
                             else {
                                 if (passengerType3 == 2) passenger = Instantiate(girl, new Vector3(busStandPlatform3.transform.position.x + Random.Range(0f,2f), busStandPlatform3.transform.position.y, busStandPlatform3.transform.position.z + Random.Range(0f,2f)), Quaternion.identity);
