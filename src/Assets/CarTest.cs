@@ -425,7 +425,7 @@ public virtual void Update()
 
 
         float minRatioEngGear = (currentSpeed - minRatioGear) / (maxRatioGear - minRatioGear) + 1;
-        torqueApplied = 550 + (i * 60); ;
+        torqueApplied = 550 + (i * 60);
 
 
     }
@@ -654,7 +654,7 @@ public virtual void openCloseDoors()
         if (btnName == "1")
         {
              stageNumber = 1;
-            timeCount = (3)*60;
+            timeCount = 3*60;
         }
         else if (btnName == "2")
         {
@@ -718,7 +718,7 @@ public virtual void openCloseDoors()
         if (name == "1")
         {
              stageNumber = 1;
-            timeCount = (3)*60;
+            timeCount = 3*60;
         }
         else if (name == "2")
         {
@@ -905,8 +905,8 @@ public virtual void openCloseDoors()
         }
         Text pickedText_ = pickedText.GetComponent<Text>();
         Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+(totalPassengersPicked).ToString() +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+(totalPassengersDropped).ToString() +"/"+(stageNumber*2);
+        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
         Invoke("play",5);
         Invoke("runTime", 5);
     }
@@ -924,8 +924,8 @@ public virtual void openCloseDoors()
         }
         Text pickedText_ = pickedText.GetComponent<Text>();
         Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+(totalPassengersPicked).ToString() +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+(totalPassengersDropped).ToString() +"/"+(stageNumber*2);
+        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
 
         selectTrackWithNameString(stageNumber.ToString());
         
@@ -944,8 +944,8 @@ public virtual void openCloseDoors()
         }
         Text pickedText_ = pickedText.GetComponent<Text>();
         Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+(totalPassengersPicked).ToString() +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+(totalPassengersDropped).ToString() +"/"+(stageNumber*2);
+        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
         selectTrackWithNameString((stageNumber + 1).ToString());
 
     }
