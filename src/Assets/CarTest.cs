@@ -323,15 +323,13 @@ public virtual void Update()
             timeCount -= Time.deltaTime;
         int minutes = (int) (timeCount / 60);
         int seconds = (int) (timeCount - (minutes * 60));
-        Text timerText_ = timerText.GetComponent<Text>();
-        timerText_.text = "Time "+ minutes + ":" + seconds;
+        timerText.GetComponent<Text>().text = "Time "+ minutes + ":" + seconds;
         if(isTimerRunning == true && timeCount <= 0)
         {
             Free();
             gameOver(false);
         }
-        Text speedText_ = speedText.GetComponent<Text>();
-        speedText_.text = currentSpeed + "km/h";
+        speedText.GetComponent<Text>().text = currentSpeed + "km/h";
         isBusStoppedOnBusStop();
         WheelTransformFR.Rotate((WheelFR.rpm / 60) * 360 * Time.deltaTime, 0, 0);
         WheelTransformFL.Rotate((WheelFL.rpm / 60) * 360 * Time.deltaTime, 0, 0);
@@ -581,17 +579,17 @@ public virtual void openCloseDoors()
         Free();
         pauseTime();
         adsManager.SendMessage("showAd");
-        Text gameMessage_ = gameOverText.GetComponent<Text>();
+        Text gameMessage = gameOverText.GetComponent<Text>();
         if(win)
         {
             // shared preference save
             PlayerPrefs.SetInt("levelsCompleted",Mathf.Max(stageNumber, PlayerPrefs.GetInt("levelsCompleted",0)));// save the shared prefrences
-            gameMessage_.text = "Level Compelete";
+            gameMessage.text = "Level Compelete";
             nextLevelButton.SetActive(true);
         }
         else
         {
-            gameMessage_.text = "Level Failed";
+            gameMessage.text = "Level Failed";
             nextLevelButton.SetActive(false);
         }
         gamePanel.SetActive(false);
@@ -704,13 +702,10 @@ public virtual void openCloseDoors()
         isPick = true;
         play();
         showLoadingPanel(); // play and then show the loading panel
-        Text objectiveText_ = objectiveText.GetComponent<Text>();
-        objectiveText_.text = "Your Objective is To Pick " + (stageNumber*2) + " Passengers and drop " + (stageNumber*2) + " Passengers on the Bus stop.\nBest Of Luck!";
+        objectiveText.GetComponent<Text>().text = "Your Objective is To Pick " + (stageNumber*2) + " Passengers and drop " + (stageNumber*2) + " Passengers on the Bus stop.\nBest Of Luck!";
         pauseTime(); // play needs to be called before pause time
-        Text pickedText_ = pickedText.GetComponent<Text>();
-        Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
+        pickedText.GetComponent<Text>().text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText.GetComponent<Text>().text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
 
     }
     public virtual void selectTrackWithNameString(string name)
@@ -768,13 +763,10 @@ public virtual void openCloseDoors()
         isPick = true;
         play();
         showLoadingPanel(); // play and then show the loading panel
-        Text objectiveText_ = objectiveText.GetComponent<Text>();
-        objectiveText_.text = "Your Objective is To Pick " + (stageNumber*2) + " Passenger and drop " + (stageNumber*2) + " Passengers on the Bus stops.\nBest Of Luck!";
+        objectiveText.GetComponent<Text>().text = "Your Objective is To Pick " + (stageNumber*2) + " Passenger and drop " + (stageNumber*2) + " Passengers on the Bus stops.\nBest Of Luck!";
         pauseTime();
-        Text pickedText_ = pickedText.GetComponent<Text>();
-        Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
+        pickedText.GetComponent<Text>().text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText.GetComponent<Text>().text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
     }
     // 
     // <summary>
@@ -903,10 +895,8 @@ public virtual void openCloseDoors()
                 passenger.GetComponent<PersonAnimation>().carReached(new Vector3(transform.position.x + 0.5f, transform.position.y, transform.position.z + 0.5f));
             }
         }
-        Text pickedText_ = pickedText.GetComponent<Text>();
-        Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
+        pickedText.GetComponent<Text>().text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText.GetComponent<Text>().text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
         Invoke("play",5);
         Invoke("runTime", 5);
     }
@@ -922,10 +912,8 @@ public virtual void openCloseDoors()
             GameObject busStand = busStandsArray[standIndex] as GameObject;
             busStand.SetActive(true);
         }
-        Text pickedText_ = pickedText.GetComponent<Text>();
-        Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
+        pickedText.GetComponent<Text>().text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText.GetComponent<Text>().text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
 
         selectTrackWithNameString(stageNumber.ToString());
         
@@ -942,10 +930,8 @@ public virtual void openCloseDoors()
             GameObject busStand = busStandsArray[standIndex] as GameObject;
             busStand.SetActive(true);
         }
-        Text pickedText_ = pickedText.GetComponent<Text>();
-        Text droppedText_ = droppedText.GetComponent<Text>();
-        pickedText_.text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
-        droppedText_.text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
+        pickedText.GetComponent<Text>().text = "Passengers Picked : "+totalPassengersPicked +"/"+(stageNumber*2);
+        droppedText.GetComponent<Text>().text = "Passengers Dropped: "+totalPassengersDropped +"/"+(stageNumber*2);
         selectTrackWithNameString((stageNumber + 1).ToString());
 
     }
