@@ -951,26 +951,26 @@ Invoke("hideObjective",3);
 }
 public virtual void loadLevelsButtons()
 {
-int levelsCompleted1 = PlayerPrefs.GetInt("levelsCompleted",0);
-    if(levelsCompleted1 >= 0)
+int levelsCompleted = PlayerPrefs.GetInt("levelsCompleted",0);
+    if(levelsCompleted >= 0)
         level1ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 1)
+    if(levelsCompleted >= 1)
         level2ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 2)
+    if(levelsCompleted >= 2)
         level3ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 3)
+    if(levelsCompleted >= 3)
         level4ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 4)
+    if(levelsCompleted >= 4)
         level5ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 5)
+    if(levelsCompleted >= 5)
         level6ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 6)
+    if(levelsCompleted >= 6)
         level7ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 7)
+    if(levelsCompleted >= 7)
         level8ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 8)
+    if(levelsCompleted >= 8)
         level9ButtonLocked.SetActive(false);
-    if(levelsCompleted1 >= 9)
+    if(levelsCompleted >= 9)
         level10ButtonLocked.SetActive(false);
 }
 } // End of the file
