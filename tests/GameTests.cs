@@ -4,12 +4,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The game's jobs, on the scene that the example builds, run frame by frame
-public class JobTests
+// What the game does, on the scene that the example builds, run frame by frame
+public class GameTests
 {
     CarController bus;
 
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.SetInt("levelsCompleted", 0);
         Input.setAxis("Vertical", 0);
